@@ -303,6 +303,7 @@ namespace createMenues
                 if (Dbase == "")
                 {
                     MessageBox.Show("Please select an Evolution company to update", "Evolution Company cannot be blank");
+                    OKtoProceed = false;
                 }
                 else
                 {
