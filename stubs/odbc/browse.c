@@ -58,7 +58,8 @@ static void ask(const char *host, char *list, size_t room)
     int s = socket(AF_INET, SOCK_DGRAM, 0);
     struct pollfd wait = { .fd = s, .events = POLLIN };
     unsigned char answer[65536];
-    if (sendto(s, "\3", 1, 0, address->ai_addr, address->ai_addrlen) == 1 && poll(&wait, 1, 1000) == 1) {
+    /* Connected, so that a host with nothing on the port answers at once (ICMP) instead of timing out. */
+    if (connect(s, address->ai_addr, address->ai_addrlen) == 0 && send(s, "\3", 1, 0) == 1 && poll(&wait, 1, 1000) == 1) {
         ssize_t got = recv(s, answer, sizeof answer - 1, 0);
         size_t length = got > 3 ? (size_t)(answer[1] | answer[2] << 8) : 0;
         if (got > 3 && answer[0] == 5 && (size_t)got >= 3 + length) {
