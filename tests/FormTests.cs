@@ -10,12 +10,15 @@ using Xunit;
 namespace tests
 {
     /// <summary>Drives a shown MenuForm through its controls and answers its message boxes.</summary>
-    public class FormTests : IDisposable
+    public abstract class FormDriver : IDisposable
     {
-        protected readonly MenuForm form = new MenuForm();
+        protected MenuForm form;
 
-        public FormTests()
+        protected FormDriver() { Open(); }
+
+        protected void Open()
         {
+            form = new MenuForm();
             form.Show();
             Application.DoEvents();
         }
@@ -54,7 +57,10 @@ namespace tests
             timer.Stop();
             return shown;
         }
+    }
 
+    public class FormTests : FormDriver
+    {
         [Fact]
         public void FormOpensOnWorkstationWithNtAuthentication()
         {
