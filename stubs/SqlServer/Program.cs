@@ -42,7 +42,8 @@ namespace SqlServer
             IPAddress address = IPAddress.Parse(settings["address"]);
             TcpListener listener = new TcpListener(address, int.Parse(settings["port"]));
             listener.Start();
-            new Thread(() => AnswerBrowser(address)) { IsBackground = true }.Start();
+            UdpClient browser = new UdpClient(new IPEndPoint(address, 1434)); // bound before the line below says it is up
+            new Thread(() => AnswerBrowser(browser)) { IsBackground = true }.Start();
             Console.WriteLine($"SQL Server stand-in {settings["name"]} on {address}:{settings["port"]}, login {settings["login"]} / {settings["password"]}, companies {settings["companies"]}");
             while (true)
             {
@@ -61,9 +62,8 @@ namespace SqlServer
         }
 
         /// <summary>SSRP: 0x03 asks for this server's instances; the answer is 0x05, a 2-byte length and the records.</summary>
-        static void AnswerBrowser(IPAddress address)
+        static void AnswerBrowser(UdpClient udp)
         {
-            using UdpClient udp = new UdpClient(new IPEndPoint(address, 1434));
             byte[] records = Encoding.ASCII.GetBytes($"ServerName;{settings["name"]};InstanceName;MSSQLSERVER;IsClustered;No;Version;9.00.1399.06;tcp;{settings["port"]};;");
             byte[] answer = new byte[] { 0x05, (byte)records.Length, (byte)(records.Length >> 8) }.Concat(records).ToArray();
             while (true)
