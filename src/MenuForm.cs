@@ -298,7 +298,7 @@ namespace createMenues
                 //get the file path
                 Direc = txtfilepath.Text;
                 //get itesm from checkbox
-                string Serv = (cmboServers.EditValue).ToString();
+                string Serv = Convert.ToString(cmboServers.EditValue);
                 string Dbase = cmboDbase.Text;
                 if (Dbase == "")
                 {

@@ -53,8 +53,8 @@ namespace tests
                     }
             };
             timer.Start();
-            action();
-            timer.Stop();
+            try { action(); }
+            finally { timer.Stop(); }
             return shown;
         }
     }

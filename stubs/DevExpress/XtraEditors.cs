@@ -82,12 +82,20 @@ namespace DevExpress.XtraEditors
         public bool Sorted { get { return owner.Sorted; } set { owner.Sorted = value; } }
     }
 
-    /// <summary>An editable drop-down: a value is picked from Properties.Items or typed.</summary>
+    /// <summary>An editable drop-down: a value is picked from Properties.Items or typed; EditValue is null until then.</summary>
     public class ComboBoxEdit : ComboBox
     {
+        object editValue;
+
         public ComboBoxEdit() { Properties = new ComboBoxProperties(this); }
         public ComboBoxProperties Properties { get; private set; }
-        public object EditValue { get { return Text; } set { Text = Convert.ToString(value); } }
+        public object EditValue { get { return editValue; } set { Text = Convert.ToString(value); editValue = value; } }
+
+        protected override void OnTextChanged(EventArgs e)
+        {
+            editValue = Text;
+            base.OnTextChanged(e);
+        }
     }
 
     /// <summary>
