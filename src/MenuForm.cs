@@ -339,6 +339,7 @@ namespace createMenues
         /// </summary>
         void insertperdb(string DB, string Serv)
         {
+            SqlConnection mySql = new SqlConnection();
             try
             {
                 // Index 0 is SQL login using the typed user and password; any other index uses
@@ -360,7 +361,6 @@ namespace createMenues
 
                 SqlCommand CMD2 = new SqlCommand();
                 Console.WriteLine("about to create connection");
-                SqlConnection mySql = new SqlConnection();
                 mySql.ConnectionString = ConnectionString;
                 mySql.Open();
                 CMD2 = new SqlCommand();
@@ -407,6 +407,10 @@ namespace createMenues
             {
                 MessageBox.Show(ex.ToString());
                 OKtoProceed = false;
+            }
+            finally
+            {
+                mySql.Close();
             }
         }
 
