@@ -334,8 +334,8 @@ namespace createMenues
         }
 
         /// <summary>
-        /// Rebuilds the menu entries in one database; on any error it shows the exception and
-        /// clears OKtoProceed.
+        /// Rebuilds the menu entries in one database in one transaction; on any error it shows the
+        /// exception and clears OKtoProceed, and closing the connection rolls the changes back.
         /// </summary>
         void insertperdb(string DB, string Serv)
         {
@@ -365,6 +365,7 @@ namespace createMenues
                 mySql.Open();
                 CMD2 = new SqlCommand();
                 CMD2.Connection = mySql;
+                CMD2.Transaction = mySql.BeginTransaction();
                 Console.WriteLine("About to delete sql");
                 // Everything in the 80000 to 80999 id range is cleared first so a rerun replaces
                 // the earlier entries instead of failing on duplicate ids; the agent rows are
@@ -400,6 +401,7 @@ namespace createMenues
                 // The item id 80902 must also stay inside the cleared range, and its parent must
                 // be the group id inserted just above.
                 AddProg(80902, "Thyme E.A.B", "Enhanced Annuity Billing.exe", Direc, 80900, CMD2);
+                CMD2.Transaction.Commit();
           
            
             }

@@ -102,6 +102,9 @@ namespace SqlServer
                         case 0x03:
                             Rpc(db, message, w);
                             break;
+                        case 0x0E:
+                            Transaction(db, message, w);
+                            break;
                         default: // attention: the request is over
                             Done(w, DONE, 0x20, 0);
                             break;
@@ -215,6 +218,22 @@ namespace SqlServer
                 if (name == "") unnamed.Add(value); else values[name] = value;
             }
             Execute(db, (string)unnamed[0], values, DONEPROC, w);
+        }
+
+        /// <summary>
+        /// Transaction manager request after ALL_HEADERS: begin (5), commit (7) or rollback (8), run on
+        /// SQLite; ENVCHANGE 8, 9 or 10 hands on or ends the transaction's 8-byte descriptor.
+        /// </summary>
+        static void Transaction(SqliteConnection db, byte[] m, BinaryWriter w)
+        {
+            (byte change, string sql) = BitConverter.ToUInt16(m, BitConverter.ToInt32(m, 0)) switch
+            {
+                5 => ((byte)8, "BEGIN"), 7 => ((byte)9, "COMMIT"), 8 => ((byte)10, "ROLLBACK"),
+                var request => throw new NotSupportedException($"transaction request {request}"),
+            };
+            byte[] descriptor = { 8, 1, 0, 0, 0, 0, 0, 0, 0 }, none = { 0 };
+            Token(w, 0xE3, t => { t.Write(change); t.Write(change == 8 ? descriptor : none); t.Write(change == 8 ? none : descriptor); });
+            Execute(db, sql, new Dictionary<string, object>(), DONE, w);
         }
 
         /// <summary>Runs the SQL on SQLite: its rows as COLMETADATA and ROW, then the DONE token with the count, or an ERROR.</summary>
