@@ -55,6 +55,9 @@ namespace createMenues
         [DllImport("odbc32.dll")]
         private static extern Int16 SQLFreeHandle(Int16 hType, IntPtr Handle);
 
+        [DllImport("odbc32.dll")]
+        private static extern Int16 SQLDisconnect(IntPtr connectionHandle);
+
         [DllImport("odbc32.dll", CharSet = CharSet.Ansi)]
         private static extern Int16 SQLBrowseConnect(IntPtr handleConnection, StringBuilder inConnection, Int16 stringLength, StringBuilder outConnection, Int16 bufferLength, out Int16 stringLength2Ptr);
 
@@ -158,6 +161,14 @@ namespace createMenues
             catch
             {
                 throw new ApplicationException("Cannot Locate SQL Server.");
+            }
+            finally
+            {
+                // The browse is still open after SQL_NEED_DATA; SQLDisconnect ends it so the
+                // handles can be freed.
+                SQLDisconnect(hdbc);
+                SQLFreeHandle(SQL_HANDLE_DBC, hdbc);
+                SQLFreeHandle(SQL_HANDLE_ENV, henv);
             }
             // An empty output buffer means no servers were found, and the form then adds nothing
             // to the list.

@@ -1,8 +1,9 @@
 /* Stand-in for the ODBC "SQL SERVER" driver's server browse (the real driver can't be had here).
- * It exports only what unixODBC calls for SQLBrowseConnect. Like the real driver, it asks each host
- * named in SQL_BROWSE_HOSTS (comma-separated; localhost when unset) for its SQL Server instances
- * over the SQL Server Browser protocol: CLNT_UCAST_EX (the byte 0x03) to UDP port 1434, answered
- * by 0x05, a 2-byte little-endian length and "ServerName;A;InstanceName;B;...;;" records. */
+ * It exports only what unixODBC calls for SQLBrowseConnect, and SQLDisconnect, which ends a browse.
+ * Like the real driver, it asks each host named in SQL_BROWSE_HOSTS (comma-separated; localhost
+ * when unset) for its SQL Server instances over the SQL Server Browser protocol: CLNT_UCAST_EX (the
+ * byte 0x03) to UDP port 1434, answered by 0x05, a 2-byte little-endian length and
+ * "ServerName;A;InstanceName;B;...;;" records. */
 #include <netdb.h>
 #include <poll.h>
 #include <stdio.h>
@@ -23,6 +24,11 @@ short SQLAllocHandle(short type, void *input, void **output)
 short SQLFreeHandle(short type, void *handle)
 {
     free(handle);
+    return SQL_SUCCESS;
+}
+
+short SQLDisconnect(void *connection)
+{
     return SQL_SUCCESS;
 }
 
