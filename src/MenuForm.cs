@@ -92,11 +92,11 @@ namespace createMenues
 
 
         /// <summary>
-        /// Retrieve the InFormation from the ODBC driver and return any servers
+        /// Retrieve the information from the ODBC driver and return any servers
         /// </summary>
         private string[] RetrieveInformation()
         {
-            const Int16 SQL_NEED_data = 99;
+            const Int16 SQL_NEED_DATA = 99;
             const Int16 SQL_SUCCESS = 0;
 
             const Int16 SQL_HANDLE_ENV = 1;
@@ -137,7 +137,7 @@ namespace createMenues
 
                 // The first browse call returns 99 when more input is needed; the second call with
                 // the same string is the one expected to fill sOut with the server list.
-                if (SQL_NEED_data == SQLBrowseConnect(
+                if (SQL_NEED_DATA == SQLBrowseConnect(
                     hdbc,
                     sDriverConnect,
                     iDriverConnect,
@@ -147,7 +147,7 @@ namespace createMenues
                 {
                     // Any result other than 99 on the second call is reported as an error, and the
                     // catch below turns it into "Cannot Locate SQL Server.".
-                    if (SQL_NEED_data != SQLBrowseConnect(
+                    if (SQL_NEED_DATA != SQLBrowseConnect(
                         hdbc,
                         sDriverConnect,
                         iDriverConnect,
