@@ -374,7 +374,6 @@ namespace createMenues
                 Console.WriteLine("about to create connection");
                 mySql.ConnectionString = ConnectionString;
                 mySql.Open();
-                CMD2 = new SqlCommand();
                 CMD2.Connection = mySql;
                 CMD2.Transaction = mySql.BeginTransaction();
                 Console.WriteLine("About to delete sql");
