@@ -428,9 +428,8 @@ namespace createMenues
 
         private void button2_Click(object sender, EventArgs e)
         {
-            DialogResult yesno1 = new DialogResult();
-            yesno1 = MessageBox.Show("This step is necessary for adding the application to evolutions system tree, you will not be able to uses this application without it. Are you sure you want to cancel?", "Please confirm", MessageBoxButtons.YesNo);
-            if (yesno1 == DialogResult.Yes)
+            DialogResult answer = MessageBox.Show("This step is necessary for adding the application to evolutions system tree, you will not be able to uses this application without it. Are you sure you want to cancel?", "Please confirm", MessageBoxButtons.YesNo);
+            if (answer == DialogResult.Yes)
             {
                 this.Close();
 
