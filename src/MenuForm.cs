@@ -212,15 +212,15 @@ namespace createMenues
         /// agent types 'S' and 'D', each under the agent row of its parent. iOrder is set equal to
         /// the id.
         /// </summary>
-        private static void AddProg(int menuID, string parName, string parExe, string appDir, int parentID, SqlCommand CMD2)
+        private static void AddProg(int menuID, string parName, string parExe, string appDir, int parentID, SqlCommand cmd)
         {
-            CMD2.Parameters.Clear();
-            CMD2.Parameters.AddWithValue("@menuID", menuID);
-            CMD2.Parameters.AddWithValue("@parName", parName);
+            cmd.Parameters.Clear();
+            cmd.Parameters.AddWithValue("@menuID", menuID);
+            cmd.Parameters.AddWithValue("@parName", parName);
             // The command is the folder followed by the exe name, so appDir must already end in a
             // backslash; the form load adds one to the startup path.
-            CMD2.Parameters.AddWithValue("@command", "Run=" + appDir + parExe);
-            CMD2.Parameters.AddWithValue("@parentID", parentID);
+            cmd.Parameters.AddWithValue("@command", "Run=" + appDir + parExe);
+            cmd.Parameters.AddWithValue("@parentID", parentID);
 
             string sql = "INSERT INTO _btblSystemTree (" +
 
@@ -259,8 +259,8 @@ namespace createMenues
                                 "0,1,0,0,0)";  // bSysNode
 
 
-            CMD2.CommandText = sql;
-            CMD2.ExecuteNonQuery();
+            cmd.CommandText = sql;
+            cmd.ExecuteNonQuery();
 
             // Nothing is inserted when no agent row of that type exists for the parent, because
             // the SELECT finds no rows.
@@ -277,8 +277,8 @@ namespace createMenues
                     "'', '', '', 0 FROM _btblAgentSystemTree WHERE iSystemTreeID = @parentID  AND cAgentType = 'S'";
 
 
-            CMD2.CommandText = sql;
-            CMD2.ExecuteNonQuery();
+            cmd.CommandText = sql;
+            cmd.ExecuteNonQuery();
 
             sql = "INSERT INTO _btblAgentSystemTree (" +
 
@@ -293,8 +293,8 @@ namespace createMenues
                     "'', '', '', 0 FROM _btblAgentSystemTree WHERE iSystemTreeID = @parentID  AND cAgentType = 'D'";
 
 
-            CMD2.CommandText = sql;
-            CMD2.ExecuteNonQuery();
+            cmd.CommandText = sql;
+            cmd.ExecuteNonQuery();
         }
 
         private void button1_Click(object sender, EventArgs e)
@@ -350,7 +350,7 @@ namespace createMenues
         /// </summary>
         void insertperdb(string DB, string Serv)
         {
-            SqlConnection mySql = new SqlConnection();
+            SqlConnection conn = new SqlConnection();
             try
             {
                 // Index 0 is SQL login using the typed user and password; any other index uses
@@ -370,23 +370,23 @@ namespace createMenues
                     ConnectionString += String.Format("Initial Catalog={0};", DB);
                 }
 
-                SqlCommand CMD2 = new SqlCommand();
+                SqlCommand cmd = new SqlCommand();
                 Console.WriteLine("about to create connection");
-                mySql.ConnectionString = ConnectionString;
-                mySql.Open();
-                CMD2.Connection = mySql;
-                CMD2.Transaction = mySql.BeginTransaction();
+                conn.ConnectionString = ConnectionString;
+                conn.Open();
+                cmd.Connection = conn;
+                cmd.Transaction = conn.BeginTransaction();
                 Console.WriteLine("About to delete sql");
                 // Everything in the 80000 to 80999 id range is cleared first so a rerun replaces
                 // the earlier entries instead of failing on duplicate ids; the agent rows are
                 // removed before the tree rows they point at.
                 sql = "DELETE from _btblAgentSystemTree WHERE iSystemTreeID >= 80000 and iSystemTreeID < 81000";
-                CMD2.CommandText = sql;
-                CMD2.ExecuteNonQuery();
+                cmd.CommandText = sql;
+                cmd.ExecuteNonQuery();
 
                 sql = "DELETE from _btblSystemTree WHERE idSystemTree >= 80000 and idSystemTree < 81000 ";
-                CMD2.CommandText = sql;
-                CMD2.ExecuteNonQuery();
+                cmd.CommandText = sql;
+                cmd.ExecuteNonQuery();
 
                 // Group node 80900 is inside the cleared range, so this insert is repeatable after
                 // the deletes above.
@@ -395,8 +395,8 @@ namespace createMenues
 					"idSystemTree, iOrder, cPackage, cDescription, iType, cObject, cCommand, bAlwaysLoad, cToolbar, cMenu, cMenuName, bMenuSub, bHideNoChild, bAllowDesign, bAdminOnly, bSysNode, iModuleLo,iModuleHi,iForceModulesLo,iForceModulesHi) " +
 
 					"VALUES                    (80900, 0, 'bpSystemTreeXE.bpl', 'Thyme E.A.B', 8, 'TfrmGroupManagerTools', 'Caption=Thyme E.A.B', 0, '', '', '', 1, 0, 1, 0, 0,1,0,0,0)";
-                CMD2.CommandText = sql;
-                CMD2.ExecuteNonQuery();
+                cmd.CommandText = sql;
+                cmd.ExecuteNonQuery();
                 // Links the group under agent tree parent 1 for agent type 'S' only; AddProg later
                 // looks up this row by iSystemTreeID to find the parent of the item.
                 sql="INSERT INTO _btblAgentSystemTree ( " +
@@ -405,13 +405,13 @@ namespace createMenues
 
                     "VALUES                            (0, 'S', 80900, 1, 30, 'Thyme E.A.B', '', '', '', 1)";
 
-                CMD2.CommandText = sql;
-                CMD2.ExecuteNonQuery();
+                cmd.CommandText = sql;
+                cmd.ExecuteNonQuery();
             
                 // The item id 80902 must also stay inside the cleared range, and its parent must
                 // be the group id inserted just above.
-                AddProg(80902, "Thyme E.A.B", "Enhanced Annuity Billing.exe", Direc, 80900, CMD2);
-                CMD2.Transaction.Commit();
+                AddProg(80902, "Thyme E.A.B", "Enhanced Annuity Billing.exe", Direc, 80900, cmd);
+                cmd.Transaction.Commit();
           
            
             }
@@ -422,7 +422,7 @@ namespace createMenues
             }
             finally
             {
-                mySql.Close();
+                conn.Close();
             }
         }
 
