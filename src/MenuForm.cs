@@ -21,7 +21,7 @@ namespace createMenues
         private System.Windows.Forms.Label label2;
         private DevExpress.XtraEditors.CheckedComboBoxEdit cmboDbase;
         private DevExpress.XtraEditors.SimpleButton cmdInstall;
-        private DevExpress.XtraEditors.SimpleButton cmdUpdate;
+        private DevExpress.XtraEditors.SimpleButton cmdCancel;
         private System.Windows.Forms.Label label1;
         private DevExpress.XtraEditors.ComboBoxEdit cmboServers;
         private DevExpress.XtraEditors.RadioGroup rdoType;
@@ -297,7 +297,7 @@ namespace createMenues
             cmd.ExecuteNonQuery();
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void cmdInstall_Click(object sender, EventArgs e)
         {
             // The flag is reset on each click, so a failure on an earlier click does not block a
             // retry.
@@ -426,7 +426,7 @@ namespace createMenues
             }
         }
 
-        private void button2_Click(object sender, EventArgs e)
+        private void cmdCancel_Click(object sender, EventArgs e)
         {
             DialogResult answer = MessageBox.Show("This step is necessary for adding the application to evolutions system tree, you will not be able to uses this application without it. Are you sure you want to cancel?", "Please confirm", MessageBoxButtons.YesNo);
             if (answer == DialogResult.Yes)
@@ -527,7 +527,7 @@ namespace createMenues
 			this.label2 = new System.Windows.Forms.Label();
 			this.cmboDbase = new DevExpress.XtraEditors.CheckedComboBoxEdit();
 			this.cmdInstall = new DevExpress.XtraEditors.SimpleButton();
-			this.cmdUpdate = new DevExpress.XtraEditors.SimpleButton();
+			this.cmdCancel = new DevExpress.XtraEditors.SimpleButton();
 			this.label1 = new System.Windows.Forms.Label();
 			this.cmboServers = new DevExpress.XtraEditors.ComboBoxEdit();
 			this.rdoType = new DevExpress.XtraEditors.RadioGroup();
@@ -587,18 +587,18 @@ namespace createMenues
 			this.cmdInstall.Size = new System.Drawing.Size(65, 25);
 			this.cmdInstall.TabIndex = 9;
 			this.cmdInstall.Text = "Next >";
-			this.cmdInstall.Click += new System.EventHandler(this.button1_Click);
+			this.cmdInstall.Click += new System.EventHandler(this.cmdInstall_Click);
 			// 
-			// cmdUpdate
+			// cmdCancel
 			// 
-			this.cmdUpdate.Location = new System.Drawing.Point(324, 308);
-			this.cmdUpdate.LookAndFeel.UseDefaultLookAndFeel = false;
-			this.cmdUpdate.LookAndFeel.UseWindowsXPTheme = true;
-			this.cmdUpdate.Name = "cmdUpdate";
-			this.cmdUpdate.Size = new System.Drawing.Size(65, 25);
-			this.cmdUpdate.TabIndex = 10;
-			this.cmdUpdate.Text = "Cancel";
-			this.cmdUpdate.Click += new System.EventHandler(this.button2_Click);
+			this.cmdCancel.Location = new System.Drawing.Point(324, 308);
+			this.cmdCancel.LookAndFeel.UseDefaultLookAndFeel = false;
+			this.cmdCancel.LookAndFeel.UseWindowsXPTheme = true;
+			this.cmdCancel.Name = "cmdCancel";
+			this.cmdCancel.Size = new System.Drawing.Size(65, 25);
+			this.cmdCancel.TabIndex = 10;
+			this.cmdCancel.Text = "Cancel";
+			this.cmdCancel.Click += new System.EventHandler(this.cmdCancel_Click);
 			// 
 			// label1
 			// 
@@ -725,7 +725,7 @@ namespace createMenues
 			this.ClientSize = new System.Drawing.Size(401, 341);
 			this.Controls.Add(this.pictureBox1);
 			this.Controls.Add(this.rdoAdminStartion);
-			this.Controls.Add(this.cmdUpdate);
+			this.Controls.Add(this.cmdCancel);
 			this.Controls.Add(this.cmdInstall);
 			this.Controls.Add(this.txtfilepath);
 			this.Controls.Add(this.grpServer);

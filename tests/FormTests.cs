@@ -111,7 +111,7 @@ namespace tests
         [Fact]
         public void CancelAsksFirst()
         {
-            SimpleButton cancel = Find<SimpleButton>("cmdUpdate");
+            SimpleButton cancel = Find<SimpleButton>("cmdCancel");
             Assert.StartsWith("Please confirm", Answer(DialogResult.No, cancel.PerformClick));
             Assert.False(form.IsDisposed);
             Answer(DialogResult.Yes, cancel.PerformClick);
