@@ -457,7 +457,7 @@ namespace createMenues
         /// This runs when the database combo gets focus, so the list is rebuilt from the current
         /// server and login every time it is entered.
         /// </summary>
-        private void cmboDbase_click(object sender, EventArgs e)
+        private void cmboDbase_Enter(object sender, EventArgs e)
         {
             cmboDbase.Properties.Items.Clear();
                  if (rdoType.SelectedIndex == 0)
@@ -576,7 +576,7 @@ namespace createMenues
             new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)});
 			this.cmboDbase.Size = new System.Drawing.Size(240, 20);
 			this.cmboDbase.TabIndex = 8;
-			this.cmboDbase.Enter += new System.EventHandler(this.cmboDbase_click);
+			this.cmboDbase.Enter += new System.EventHandler(this.cmboDbase_Enter);
 			// 
 			// cmdInstall
 			// 
