@@ -27,7 +27,7 @@ namespace createMenues
         private DevExpress.XtraEditors.RadioGroup rdoType;
         private DevExpress.XtraEditors.TextEdit txtUsername;
         private DevExpress.XtraEditors.TextEdit txtPassword;
-        private DevExpress.XtraEditors.RadioGroup rdoAdminStartion;
+        private DevExpress.XtraEditors.RadioGroup rdoAdminStation;
         private DevExpress.XtraEditors.GroupControl grpServer;
         private System.Windows.Forms.Label label6;
         private System.Windows.Forms.Label label5;
@@ -74,7 +74,7 @@ namespace createMenues
             // Defaults are NT authentication and Workstation, which keeps the server group hidden
             // until Server is picked.
             rdoType.SelectedIndex = 1;
-            rdoAdminStartion.SelectedIndex = 1;
+            rdoAdminStation.SelectedIndex = 1;
             // The trailing backslash is needed because AddProg appends the exe name straight after
             // this path.
             txtfilepath.Text = Application.StartupPath + "\\";
@@ -303,7 +303,7 @@ namespace createMenues
             // retry.
             OKtoProceed = true;
             // Only the Server choice does any work; for Workstation the form simply closes.
-            if (rdoAdminStartion.SelectedIndex == 0)
+            if (rdoAdminStation.SelectedIndex == 0)
             {
                 //Installing from admin station
                 //get the file path
@@ -492,9 +492,9 @@ namespace createMenues
             }
         }
 
-        private void rdoAdminStartion_SelectedIndexChanged(object sender, EventArgs e)
+        private void rdoAdminStation_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (rdoAdminStartion.SelectedIndex == 0)
+            if (rdoAdminStation.SelectedIndex == 0)
             {
                 grpServer.Enabled = true;
                 grpServer.Visible = true;
@@ -533,7 +533,7 @@ namespace createMenues
 			this.rdoType = new DevExpress.XtraEditors.RadioGroup();
 			this.txtUsername = new DevExpress.XtraEditors.TextEdit();
 			this.txtPassword = new DevExpress.XtraEditors.TextEdit();
-			this.rdoAdminStartion = new DevExpress.XtraEditors.RadioGroup();
+			this.rdoAdminStation = new DevExpress.XtraEditors.RadioGroup();
 			this.grpServer = new DevExpress.XtraEditors.GroupControl();
 			this.label6 = new System.Windows.Forms.Label();
 			this.label5 = new System.Windows.Forms.Label();
@@ -544,7 +544,7 @@ namespace createMenues
 			((System.ComponentModel.ISupportInitialize)(this.rdoType.Properties)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.txtUsername.Properties)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.txtPassword.Properties)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.rdoAdminStartion.Properties)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.rdoAdminStation.Properties)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.grpServer)).BeginInit();
 			this.grpServer.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
@@ -647,18 +647,18 @@ namespace createMenues
 			this.txtPassword.Size = new System.Drawing.Size(156, 20);
 			this.txtPassword.TabIndex = 7;
 			// 
-			// rdoAdminStartion
+			// rdoAdminStation
 			// 
-			this.rdoAdminStartion.Location = new System.Drawing.Point(92, 107);
-			this.rdoAdminStartion.Name = "rdoAdminStartion";
-			this.rdoAdminStartion.Properties.Items.AddRange(new DevExpress.XtraEditors.Controls.RadioGroupItem[] {
+			this.rdoAdminStation.Location = new System.Drawing.Point(92, 107);
+			this.rdoAdminStation.Name = "rdoAdminStation";
+			this.rdoAdminStation.Properties.Items.AddRange(new DevExpress.XtraEditors.Controls.RadioGroupItem[] {
             new DevExpress.XtraEditors.Controls.RadioGroupItem("Server", "Server"),
             new DevExpress.XtraEditors.Controls.RadioGroupItem("Work", "Workstation")});
-			this.rdoAdminStartion.Properties.LookAndFeel.UseDefaultLookAndFeel = false;
-			this.rdoAdminStartion.Properties.LookAndFeel.UseWindowsXPTheme = true;
-			this.rdoAdminStartion.Size = new System.Drawing.Size(240, 23);
-			this.rdoAdminStartion.TabIndex = 2;
-			this.rdoAdminStartion.SelectedIndexChanged += new System.EventHandler(this.rdoAdminStartion_SelectedIndexChanged);
+			this.rdoAdminStation.Properties.LookAndFeel.UseDefaultLookAndFeel = false;
+			this.rdoAdminStation.Properties.LookAndFeel.UseWindowsXPTheme = true;
+			this.rdoAdminStation.Size = new System.Drawing.Size(240, 23);
+			this.rdoAdminStation.TabIndex = 2;
+			this.rdoAdminStation.SelectedIndexChanged += new System.EventHandler(this.rdoAdminStation_SelectedIndexChanged);
 			// 
 			// grpServer
 			// 
@@ -724,7 +724,7 @@ namespace createMenues
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.ClientSize = new System.Drawing.Size(401, 341);
 			this.Controls.Add(this.pictureBox1);
-			this.Controls.Add(this.rdoAdminStartion);
+			this.Controls.Add(this.rdoAdminStation);
 			this.Controls.Add(this.cmdCancel);
 			this.Controls.Add(this.cmdInstall);
 			this.Controls.Add(this.txtfilepath);
@@ -743,7 +743,7 @@ namespace createMenues
 			((System.ComponentModel.ISupportInitialize)(this.rdoType.Properties)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.txtUsername.Properties)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.txtPassword.Properties)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.rdoAdminStartion.Properties)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.rdoAdminStation.Properties)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.grpServer)).EndInit();
 			this.grpServer.ResumeLayout(false);
 			this.grpServer.PerformLayout();

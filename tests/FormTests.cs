@@ -64,7 +64,7 @@ namespace tests
         [Fact]
         public void FormOpensOnWorkstationWithNtAuthentication()
         {
-            Assert.Equal(1, Find<RadioGroup>("rdoAdminStartion").SelectedIndex);
+            Assert.Equal(1, Find<RadioGroup>("rdoAdminStation").SelectedIndex);
             Assert.False(Find<GroupControl>("grpServer").Visible);
             Assert.Equal(1, Find<RadioGroup>("rdoType").SelectedIndex);
             Assert.False(Find<TextEdit>("txtUsername").Enabled);
@@ -76,16 +76,16 @@ namespace tests
         public void ServerShowsServerDetailsAndWorkstationHidesThem()
         {
             GroupControl group = Find<GroupControl>("grpServer");
-            Pick("rdoAdminStartion", "Server");
+            Pick("rdoAdminStation", "Server");
             Assert.True(group.Visible && group.Enabled);
-            Pick("rdoAdminStartion", "Workstation");
+            Pick("rdoAdminStation", "Workstation");
             Assert.False(group.Visible || group.Enabled);
         }
 
         [Fact]
         public void SqlAuthenticationEnablesUserAndPasswordAndNtDisablesThem()
         {
-            Pick("rdoAdminStartion", "Server");
+            Pick("rdoAdminStation", "Server");
             Pick("rdoType", "SQL Authentication");
             Assert.True(Find<TextEdit>("txtUsername").Enabled && Find<TextEdit>("txtPassword").Enabled);
             Pick("rdoType", "NT Authentication");
@@ -102,7 +102,7 @@ namespace tests
         [Fact]
         public void NextOnServerWithNoCompanyRefusesAndStaysOpen()
         {
-            Pick("rdoAdminStartion", "Server");
+            Pick("rdoAdminStation", "Server");
             string shown = Answer(DialogResult.OK, Find<SimpleButton>("cmdInstall").PerformClick);
             Assert.StartsWith("Evolution Company cannot be blank", shown);
             Assert.False(form.IsDisposed);

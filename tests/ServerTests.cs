@@ -43,7 +43,7 @@ namespace tests
     {
         void SignIn(string password)
         {
-            Pick("rdoAdminStartion", "Server");
+            Pick("rdoAdminStation", "Server");
             Pick("rdoType", "SQL Authentication");
             Find<ComboBoxEdit>("cmboServers").EditValue = "127.0.0.1";
             Find<TextEdit>("txtUsername").Text = "sa";
